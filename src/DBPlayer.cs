@@ -124,8 +124,7 @@ public class DBPlayer : MonoBehaviour {
 			}
 		if (target.gameObject.tag == "time") {
 				Destroy (target.gameObject, 0.1f);
-				// The coroutine is started by name; nothing shown here sets timeAndRise, so this
-				// check only matters if TimeAndRise sets it.
+				// TimeAndRise sets timeAndRise while it runs, so only one runs at a time.
 				if (timeAndRise == false) {
 					StartCoroutine("TimeAndRise");
 				}
@@ -253,7 +252,7 @@ public class DBPlayer : MonoBehaviour {
 			// DBUI is told the level is done after the completion event is sent, so the request is
 			// already started.
 			if (target.gameObject.tag == "levelcompleted") {
-				DBUIScript.gameState="leveldone2";
+				DBUIScript.gameState="leveldone";
 				if (finalAudio) {
 					if (!GetComponent<AudioSource>().isPlaying) {
 						finalAudio.Play ();
@@ -333,6 +332,17 @@ public class DBPlayer : MonoBehaviour {
 
 		DBUIScript.dying = false;
 		DBUIScript.gameState = "Playing";
+	}
+
+	IEnumerator TimeAndRise() {
+		timeAndRise = true;
+		if (timeAudio)
+			timeAudio.Play ();
+		// Half speed for 5 s of game time.
+		Time.timeScale = 0.5f;
+		yield return new WaitForSeconds(5);
+		Time.timeScale = 1f;
+		timeAndRise = false;
 	}
 
 	public IEnumerator PosliData(string object_name) {

@@ -365,9 +365,9 @@ public class DBUI : MonoBehaviour
 
         if (level != 1)
         {
-            // Level 1 is always allowed. Any other level needs a nonzero "Level"+n key, and levels
+            // Level 1 is always allowed. Any other level needs its "level"+n unlock, and levels
             // above 3 are refused.
-            if (PlayerPrefs.GetInt("Level" + level) == 0)
+            if (PlayerPrefs.GetInt("level" + level) == 0)
             {
 
                 return;
@@ -466,6 +466,14 @@ public class DBUI : MonoBehaviour
     public void ToggleFPS()
     {
         showFPS = !showFPS;
+    }
+
+    void OnGUI()
+    {
+        if (showFPS)
+        {
+            GUI.Label(new Rect(10, 10, 100, 20), "FPS: " + Mathf.RoundToInt(1.0f / Time.unscaledDeltaTime));
+        }
     }
 
     public void ResumeGame()
