@@ -39,6 +39,7 @@ public static class Scenes {
 
 		GameObject ball = new GameObject("aPlayer");
 		ball.AddComponent<movement>();
+		ball.AddComponent<Fighter>().health = 10;
 		DBPlayer player = ball.AddComponent<DBPlayer>();
 		foreach (FieldInfo f in typeof(DBPlayer).GetFields()) {
 			if (f.FieldType == typeof(Light)) {
@@ -140,6 +141,7 @@ public static class Program {
 			mob.DBPlayer = ball;
 			mob.rangeFollow = 10f;
 			mob.rangeAttack = 2f;
+			mob.speed = 3f;
 			mob.attackSpeed = 1f;
 			mob.waitAfterAttack = 2f;
 			mob.maxHealth = 10;
@@ -197,7 +199,7 @@ public static class Program {
 				Console.WriteLine("effect " + effect.GetType().Name + ": " + string.Join(", ", effect.material.values));
 			}
 		}
-		Console.WriteLine("ball at " + p.transform.position + ", velocity " + rb.velocity + ", checkpoint " + p.latestCheckpoint + ", wind " + p.aktualniVitr);
+		Console.WriteLine("ball at " + p.transform.position + ", velocity " + rb.velocity + ", checkpoint " + p.latestCheckpoint + ", wind " + p.aktualniVitr + ", health " + p.GetComponent<Fighter>().health);
 		Console.WriteLine("lights " + p.light1.color + "; LEDs " + string.Join(", ", typeof(DBPlayer).GetFields().Where(f => f.FieldType == typeof(GameObject))
 			.Select(f => f.Name + " " + ((GameObject)f.GetValue(p)).GetComponent<Renderer>().material.color)));
 		Console.WriteLine("camera far clip " + Camera.main.farClipPlane);

@@ -254,7 +254,7 @@ public class DBPlayer : MonoBehaviour {
 			if (target.gameObject.tag == "levelcompleted") {
 				DBUIScript.gameState="leveldone";
 				if (finalAudio) {
-					if (!GetComponent<AudioSource>().isPlaying) {
+					if (!finalAudio.isPlaying) {
 						finalAudio.Play ();
 					}
 				}

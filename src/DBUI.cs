@@ -633,7 +633,7 @@ public class DBUI : MonoBehaviour
 		// milliseconds for the leaderboard. For example, 245.3 s gives 245 and 245300.
 		actLvlTimeGoogle =Mathf.RoundToInt(Time.timeSinceLevelLoad*1000.0f);
         // Minutes are floored and seconds take two digits: 245.3 s is shown as "4:05".
-        string levelDuration = string.Format("{0:0}:{1:00}", Mathf.Floor(Time.timeSinceLevelLoad / 60), (Time.timeSinceLevelLoad % 60));
+        string levelDuration = string.Format("{0:0}:{1:00}", Mathf.Floor(Time.timeSinceLevelLoad / 60), Mathf.Floor(Time.timeSinceLevelLoad % 60));
 		
 		
 		
@@ -651,7 +651,7 @@ public class DBUI : MonoBehaviour
             {
                 actLvlStars = 1;
             }
-            if (actLvlTime < 320)
+            if (actLvlTime < 321)
             {
                 actLvlStars = 2;
             }
@@ -702,7 +702,7 @@ public class DBUI : MonoBehaviour
         if (Application.loadedLevelName == "level4")
         {
 
-            if (actLvlTime > 630)
+            if (actLvlTime > 430)
             {
                 actLvlStars = 1;
             }

@@ -40,6 +40,7 @@ public class Mob : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		rb = GetComponent<Rigidbody>();
+		DBPlayerFighterScript = DBPlayer.GetComponent<Fighter> ();
 		health = maxHealth;
 		anim = GetComponent<Animation> ();
 		mobStatus = "idle";
@@ -74,7 +75,7 @@ public class Mob : MonoBehaviour {
 			// The hit registers once, between impactTime and 90% of the clip, e.g. 0.2s to 1.8s of
 			// a 2s clip at 0.1.
 			if (anim [attackClip.name].time > (anim [attackClip.name].length * impactTime) && impacted == false && anim [attackClip.name].time < ((0.9) * anim [attackClip.name].length)) {
-				impacted = true;
+				attack ();
 			}
 			// Past 90% the swing ends and the cooldown restarts.
 			if (anim [attackClip.name].time > ((0.9) * anim [attackClip.name].length) && impacted == true) {
@@ -157,7 +158,7 @@ public class Mob : MonoBehaviour {
 		}
 		mobStatus = "chase";
 		transform.LookAt (DBPlayer.transform.position);
-		rb.velocity = (((DBPlayer.transform.position - transform.position).normalized)) * 100 * Time.deltaTime;
+		rb.velocity = (((DBPlayer.transform.position - transform.position).normalized)) * speed;
 		anim.CrossFade (run.name);
 	}
 

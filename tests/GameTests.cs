@@ -272,6 +272,10 @@ public class GameTests {
 		Assert.Equal("level2", Application.loadedLevelName);
 		Assert.Equal("Fade", ui.gameState);
 
+		Load("level4");
+		Time.timeSinceLevelLoad = 500f;
+		Play("enter levelcompleted");
+		Assert.Equal(1, PlayerPrefs.GetInt("level4stars"));
 		Load("level1h");
 		Play("enter levelcompleted", "tap LoadNextLevel");
 		Assert.Equal(1, PlayerPrefs.GetInt("level1i"));
@@ -352,10 +356,12 @@ public class GameTests {
 		mob.transform.position = new Vector3(6f, 0f, 0f);
 		Play("wait 0.1");
 		Assert.Equal("chase", mob.mobStatus);
+		Assert.Equal(mob.speed, mob.rb.velocity.magnitude, 3);
 		Play("wait 2.1");
 		Assert.Equal("attacking", mob.mobStatus);
 		Play("wait 1");
 		Assert.NotEqual("attacking", mob.mobStatus);
+		Assert.Equal(10 - mob.damage, player.GetComponent<Fighter>().health);
 		Assert.True(mob.waitAfterAttackAct > 0f);
 
 		Play("hit 2.9", "stun 1");
