@@ -120,8 +120,7 @@ public class DBUI : MonoBehaviour
 		}
 		
      	// The build number is read as thousandths: 1025 is shown as "Version: 1.025".
-     	float versiontemp = thisGameBuild/1000.0f;
-     	versiontext.text ="Version: "+versiontemp;
+     	versiontext.text ="Version: "+thisGameBuild/1000.0f;
         // Every scene needs objects named "aPlayer" and "LoadingLevel", or these lookups throw.
         movementScript = GameObject.Find("aPlayer").GetComponent<movement>();
         DBPlayerScript=GameObject.Find("aPlayer").GetComponent<DBPlayer>();
@@ -1028,12 +1027,10 @@ public class DBUI : MonoBehaviour
         if (!PlayerPrefs.HasKey("deviceID"))
         {
             // The device ID is created once and persisted: 8 characters drawn from these 62.
-            // Random.Range excludes its upper bound, so indices run from 0 to 61. The array is
-            // used only for its length.
+            // Random.Range excludes its upper bound, so indices run from 0 to 61.
             String _allowedChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
-            Char[] chars = new Char[8];
             deviceID = "";
-            for (int i = 0; i < chars.Length; i++)
+            for (int i = 0; i < 8; i++)
             {
                 deviceID += _allowedChars[UnityEngine.Random.Range(0,_allowedChars.Length)];
             }
@@ -1097,8 +1094,7 @@ public class DBUI : MonoBehaviour
 
  
 	 public IEnumerator  GetWWWBuild(){		
-		string urlwrite2 = "http://builds.example/build.php";
-		WWW www = new WWW (urlwrite2);
+		WWW www = new WWW ("http://builds.example/build.php");
 		yield return  www;
 		int latestGameBuildtemp;
 		// A failed or non-numeric response parses to 0 and is ignored. Only a positive build
