@@ -28,10 +28,10 @@ public class CompletedButton : MonoBehaviour
 		{
 		// Green is the default; a null result or any string other than Play or empty keeps it.
 		ButtonImage.color = new Color(0.4f,0.6f,0.4f,1f);
-		string currentlevel = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "e");
-		if(currentlevel != null)
+		string completedLevelTime = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "e");
+		if(completedLevelTime != null)
 		{
-		switch(currentlevel)
+		switch(completedLevelTime)
 		{
 			// Play turns the button orange; an empty result greys it.
 			case "Play": ButtonImage.color = new Color(0.75f,0.55f,0.2f,1f); break;
@@ -43,10 +43,10 @@ public class CompletedButton : MonoBehaviour
 		if(gameObject.name == "CompletedNormal")
 		{
 		ButtonImage.color = new Color(0.4f,0.6f,0.4f,1f);
-		string currentlevel = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "");
-		if(currentlevel != null)
+		string completedLevelTime = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "");
+		if(completedLevelTime != null)
 		{
-		switch(currentlevel)
+		switch(completedLevelTime)
 		{
 			case "Play": ButtonImage.color = new Color(0.75f,0.55f,0.2f,1f); break;
 			case "": ButtonImage.color = new Color(75f/255f,75f/255,75f/255,1f); break;
@@ -57,10 +57,10 @@ public class CompletedButton : MonoBehaviour
 		if(gameObject.name == "CompletedHard")
 		{
 		ButtonImage.color = new Color(0.4f,0.6f,0.4f,1f);
-		string currentlevel = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "h");
-		if(currentlevel != null)
+		string completedLevelTime = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "h");
+		if(completedLevelTime != null)
 		{
-		switch(currentlevel)
+		switch(completedLevelTime)
 		{
 			case "Play": ButtonImage.color = new Color(0.75f,0.55f,0.2f,1f); break;
 			case "": ButtonImage.color = new Color(75f/255f,75f/255,75f/255,1f); break;
@@ -71,10 +71,10 @@ public class CompletedButton : MonoBehaviour
 		if(gameObject.name == "CompletedInsane")
 		{
 		ButtonImage.color = new Color(0.4f,0.6f,0.4f,1f);
-		string currentlevel = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "i");
-		if(currentlevel != null)
+		string completedLevelTime = LevelButtons.GetCompletedLevelTime("level"+DBUIScript.levelSelected, "i");
+		if(completedLevelTime != null)
 		{
-		switch(currentlevel)
+		switch(completedLevelTime)
 		{
 			case "Play": ButtonImage.color = new Color(0.75f,0.55f,0.2f,1f); break;
 			case "": ButtonImage.color = new Color(75f/255f,75f/255,75f/255,1f); break;
