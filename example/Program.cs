@@ -115,8 +115,7 @@ public static class Program {
 			break;
 		case "enter":
 		case "exit":
-			float x;
-			int n = w.Length > 4 && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x) ? 5 : 2;
+			int n = w.Length > 4 && float.TryParse(w[2], NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? 5 : 2;
 			Vector3 at = n == 5 ? new Vector3(F(w[2]), F(w[3]), F(w[4])) : ball.transform.position;
 			GameObject trigger = new GameObject(w.Length > n ? w[n] : w[1]);
 			trigger.tag = w[1];
